@@ -185,8 +185,9 @@ public static class Example
 		Transform tr = g.transform;
 		line += " " + tr.position + " scale " + tr.localScale + " rot " + tr.eulerAngles.z;
 		foreach (Component c in g.GetComponents<Component> ()) {
-			if (c.Describe () != null) {
-				line += "; " + c.Describe ();
+			string contents = c.Describe ();
+			if (contents != null) {
+				line += "; " + contents;
 			}
 		}
 		Console.WriteLine (line);
