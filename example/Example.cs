@@ -153,19 +153,22 @@ public static class Example
 		}
 		GameObject target = w.Length > 1 ? GameObject.Find (w [1]) : null;
 		GameObject other = w.Length > 2 ? GameObject.Find (w [2]) : null;
+		tk2dUIItem button = target == null ? null : target.GetComponent<tk2dUIItem> ();
+		Collider collider = other == null ? null : other.GetComponent<Collider> ();
 		if (w.Length > 1 && target == null || w.Length == 3 && w [0] == "hit" && other == null) {
 			Console.WriteLine ("no active object " + (target == null ? w [1] : w [2]));
 		} else if (w.Length == 2 && w [0] == "show") {
 			foreach (GameObject g in Engine.Tree (target.transform)) {
 				Show (g);
 			}
-		} else if (w.Length == 2 && w [0] == "click" && target.GetComponent<tk2dUIItem> () != null) {
-			target.GetComponent<tk2dUIItem> ().Click ();
+		} else if (w.Length == 2 && w [0] == "click" && button != null) {
+			button.Click ();
 			Engine.Frame ();
-		} else if (w.Length == 3 && w [0] == "hit" && other.GetComponent<Collider> () != null) {
-			target.SendMessage ("OnTriggerEnter", other.GetComponent<Collider> (), SendMessageOptions.DontRequireReceiver);
-			if (other.GetComponent<Rigidbody> () != null) {
-				target.SendMessage ("OnCollisionEnter", new Collision { rigidbody = other.GetComponent<Rigidbody> () }, SendMessageOptions.DontRequireReceiver);
+		} else if (w.Length == 3 && w [0] == "hit" && collider != null) {
+			Rigidbody body = other.GetComponent<Rigidbody> ();
+			target.SendMessage ("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
+			if (body != null) {
+				target.SendMessage ("OnCollisionEnter", new Collision { rigidbody = body }, SendMessageOptions.DontRequireReceiver);
 			}
 			Engine.Frame ();
 		} else if (w.Length == 3 && w [0] == "call") {

@@ -282,7 +282,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3 (1, 1, 1);
@@ -306,11 +306,6 @@ namespace UnityEngine
 				position = p;
 				gameObject.Refresh ();
 			}
-		}
-
-		public IEnumerator GetEnumerator ()
-		{
-			return children.GetEnumerator ();
 		}
 	}
 
