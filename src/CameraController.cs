@@ -10,7 +10,7 @@ public class CameraController : MonoBehaviour {
 		
 		// 0.6666667 is a 2:3 width-to-height ratio; screens at least that wide fit height,
 		// narrower ones fit width so the sides aren't cut off.
-		if((float)(camera.pixelWidth) / (float)(camera.pixelHeight) >=0.6666667f){
+		if((float)camera.pixelWidth / camera.pixelHeight >=0.6666667f){
 			mainCamera.resolutionOverride [0].autoScaleMode = tk2dCameraResolutionOverride.AutoScaleMode.FitHeight;
 		}
 		else{
