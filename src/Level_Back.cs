@@ -60,7 +60,7 @@ public class Level_Back : MonoBehaviour
 				// instead of going negative.
 				if (score_get - Time.time > 0) {
 						// Casting to int drops the fraction, so 59.7 seconds left shows 59.
-						scoreInLevel = (int)(score_get - Time.time) / 1;    
+						scoreInLevel = (int)(score_get - Time.time);
 						score_text.text = scoreInLevel.ToString ("f0");
 				}
 		}
