@@ -83,8 +83,7 @@ public class Level_Back : MonoBehaviour
 				yield return new WaitForSeconds (1);
 				// Destroys the parent of every CharacterControl so the level is gone before it is
 				// loaded again.
-				Object[] os = GameObject.FindObjectsOfType (typeof(CharacterControl));
-				foreach (CharacterControl o in os) {
+				foreach (CharacterControl o in GameObject.FindObjectsOfType (typeof(CharacterControl))) {
 						Destroy (o.transform.parent.gameObject);
 				}
 				iTween.CameraFadeTo (0f, 1f);
@@ -98,8 +97,7 @@ public class Level_Back : MonoBehaviour
 		void Button_BackToMenu_Click ()
 		{
 				if (Time.time > markTime) {
-						GameObject characterA = GameObject.Find ("Character");
-						Destroy (characterA.transform.parent.gameObject);
+						Destroy (GameObject.Find ("Character").transform.parent.gameObject);
 						Level_Chose.gameObject.SetActive (true);
 						transform.gameObject.SetActive (false);
 
